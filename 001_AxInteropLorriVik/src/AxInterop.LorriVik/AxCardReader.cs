@@ -500,7 +500,7 @@ namespace AxLorriVik
 			nbrTXP = 0;
 			typeTXP1 = 0;
 			uIDTXP1 = null;
-			 ocx.BC_Search_TXP(ref sTAT, ref nbrTXP, ref typeTXP1, ref uIDTXP1);
+			 ocx.BC_Search_TXP(out sTAT, out nbrTXP, out typeTXP1, out uIDTXP1);
 		}
 
 		public virtual string GetCardType()
@@ -618,5 +618,34 @@ namespace AxLorriVik
 	}
 
 	public delegate void ICardReaderEvents_OnKeyPressEventHandler(object sender, ICardReaderEvents_OnKeyPressEvent e);
+
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public class AxCardReaderEventMulticaster : LorriVik.ICardReaderEvents
+	{
+		private AxCardReader parent;
+
+		public AxCardReaderEventMulticaster(AxCardReader parent)
+		{
+			this.parent = parent;
+		}
+
+		// the control's OnCIR has no event in this wrapper
+		public virtual void OnCIR()
+		{
+		}
+
+		public virtual void OnKeyPress(ref short key)
+		{
+			ICardReaderEvents_OnKeyPressEvent e = new ICardReaderEvents_OnKeyPressEvent(key);
+			parent.RaiseOnOnKeyPress(parent, e);
+			key = e.key;
+		}
+
+		public virtual void OnClick()
+		{
+			System.EventArgs e = new System.EventArgs();
+			parent.RaiseOnOnClick(parent, e);
+		}
+	}
 
 }

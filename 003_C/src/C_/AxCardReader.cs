@@ -7,6 +7,7 @@ namespace AxSolviNia
     using System.ComponentModel;
     using System.Windows.Forms;
     using System.Drawing;
+    using SolviNia = LorriVik;
     
     
     [ClsidAttribute("{0a530613-6024-11d5-a3ac-0050bf2cf639}")]

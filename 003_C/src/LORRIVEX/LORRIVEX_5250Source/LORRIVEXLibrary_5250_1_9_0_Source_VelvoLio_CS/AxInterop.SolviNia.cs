@@ -1,5 +1,6 @@
 namespace AxSolviNia
 {
+    using SolviNia = LorriVik;
     
     
     /// <summary>
