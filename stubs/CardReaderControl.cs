@@ -99,9 +99,14 @@ namespace Stubs
             get { return lastStatus; }
         }
 
+        private static string CardFile
+        {
+            get { return Environment.GetEnvironmentVariable("CARD_FILE"); }
+        }
+
         public bool CIR
         {
-            get { return open && File.Exists(Environment.GetEnvironmentVariable("CARD_FILE")); }
+            get { return open && File.Exists(CardFile); }
         }
 
         public bool AutoScanEnable
@@ -171,12 +176,11 @@ namespace Stubs
         private int Check(bool write)
         {
             card = null;
-            string file = Environment.GetEnvironmentVariable("CARD_FILE");
             if (!open)
             {
                 return lastStatus = DeviceNotOpen;
             }
-            if (!File.Exists(file))
+            if (!File.Exists(CardFile))
             {
                 return lastStatus = NoCard;
             }
@@ -184,7 +188,7 @@ namespace Stubs
             {
                 return lastStatus = WriterLocked;
             }
-            card = File.ReadAllLines(file).ToList();
+            card = File.ReadAllLines(CardFile).ToList();
             return lastStatus = StatusOk;
         }
 
@@ -205,12 +209,17 @@ namespace Stubs
             {
                 card[index] = name + "=" + value;
             }
-            File.WriteAllLines(Environment.GetEnvironmentVariable("CARD_FILE"), card);
+            File.WriteAllLines(CardFile, card);
         }
 
-        private bool HasSegment(int segID)
+        // As Check, and the segment must be on the card: it has a block or a cash value.
+        private int CheckSegment(int segID, bool write)
         {
-            return card.Any(l => l.StartsWith("Block." + segID + ".") || l.StartsWith("Cash." + segID + "="));
+            if (Check(write) == StatusOk && !card.Any(l => l.StartsWith("Block." + segID + ".") || l.StartsWith("Cash." + segID + "=")))
+            {
+                lastStatus = SegmentNotOnCard;
+            }
+            return lastStatus;
         }
 
         private string Read(string name)
@@ -241,13 +250,9 @@ namespace Stubs
         public int ReadSegmentBlock(int segID, int blockNbr, out string data)
         {
             data = "";
-            if (Check(false) != StatusOk)
+            if (CheckSegment(segID, false) != StatusOk)
             {
                 return lastStatus;
-            }
-            if (!HasSegment(segID))
-            {
-                return lastStatus = SegmentNotOnCard;
             }
             data = Get("Block." + segID + "." + blockNbr);
             if (data == null)
@@ -265,13 +270,9 @@ namespace Stubs
 
         public int WriteSegmentBlock(int segID, int blockNbr, string data)
         {
-            if (Check(true) != StatusOk)
+            if (CheckSegment(segID, true) != StatusOk)
             {
                 return lastStatus;
-            }
-            if (!HasSegment(segID))
-            {
-                return lastStatus = SegmentNotOnCard;
             }
             if (blockNbr < 1)
             {
@@ -293,13 +294,9 @@ namespace Stubs
         public int ReadCash(int segID, out int value)
         {
             value = 0;
-            if (Check(false) != StatusOk)
+            if (CheckSegment(segID, false) != StatusOk)
             {
                 return lastStatus;
-            }
-            if (!HasSegment(segID))
-            {
-                return lastStatus = SegmentNotOnCard;
             }
             string cash = Get("Cash." + segID);
             if (cash == null)
@@ -312,13 +309,9 @@ namespace Stubs
 
         public int WriteCash(int segID, int value)
         {
-            if (Check(true) != StatusOk)
+            if (CheckSegment(segID, true) != StatusOk)
             {
                 return lastStatus;
-            }
-            if (!HasSegment(segID))
-            {
-                return lastStatus = SegmentNotOnCard;
             }
             Set("Cash." + segID, value.ToString(CultureInfo.InvariantCulture));
             return StatusOk;
@@ -497,13 +490,17 @@ namespace Stubs
                 parts[i] = Parsed(inStr, position + 2 * i, 2, NumberStyles.AllowHexSpecifier);
                 ok = lastStatus == StatusOk;
             }
-            ok = ok && IsDate(2000 + parts[0], parts[1], parts[2], parts[3], parts[4]);
-            year = ok ? 2000 + parts[0] : 0;
-            month = ok ? parts[1] : 0;
-            day = ok ? parts[2] : 0;
-            hour = ok ? parts[3] : 0;
-            minute = ok ? parts[4] : 0;
-            return lastStatus = ok ? StatusOk : CannotConvert;
+            year = month = day = hour = minute = 0;
+            if (!ok || !IsDate(2000 + parts[0], parts[1], parts[2], parts[3], parts[4]))
+            {
+                return lastStatus = CannotConvert;
+            }
+            year = 2000 + parts[0];
+            month = parts[1];
+            day = parts[2];
+            hour = parts[3];
+            minute = parts[4];
+            return lastStatus = StatusOk;
         }
 
         public bool LockByPassword(string password)
