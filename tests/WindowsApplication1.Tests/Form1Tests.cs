@@ -51,6 +51,10 @@ namespace WindowsApplication1.Tests
                 File.WriteAllText(card, File.ReadAllText(card).Replace("Cash.2=1500", "Cash.2=4321"));
                 Click(form, "BReadCash1Value");
                 Assert.Equal("4321", Ui.Find<TextBox>(form, "tbCashValue").Text);
+
+                File.Delete(card);
+                Click(form, "BReadCash1Value");
+                Assert.Equal("no card on the reader", Ui.Find<TextBox>(form, "tbCashValue").Text);
             }
         }
 

@@ -360,7 +360,7 @@ namespace WindowsApplication1
 			int value=0;
 
 			error = axCardReader1.ReadCash(2, out value);
-			tbCashValue.Text = value.ToString();
+			tbCashValue.Text = error == 0 ? value.ToString() : axCardReader1.GetStatusText(error);
 		}
 
 		private void bBlockData_Click(object sender, System.EventArgs e)
