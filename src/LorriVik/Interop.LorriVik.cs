@@ -61,7 +61,7 @@ namespace LorriVik
     {
     }
 
-    [ComImport, ClassInterface((short) (0)), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), 
+    [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), 
     Guid("0A530613-6024-11D5-A3AC-0050BF2CF639"), ComSourceInterfaces(typeof(ICardReaderEvents))]
     public class CardReaderClass : ICardReader, CardReader, ICardReaderEvents_Event
     {
@@ -258,7 +258,7 @@ namespace LorriVik
         public virtual extern event ICardReaderEvents_OnCIREventHandler OnCIR;
     }
 
-    [ClassInterface((short) (0))]
+    [ClassInterface(ClassInterfaceType.None)]
     public sealed class ICardReaderEvents_SinkHelper : ICardReaderEvents
     {
         // Fields
