@@ -205,12 +205,12 @@ namespace AxLorriVik
 
 			set
 			{
-				stdole.IFontDisp AxHostValue = (stdole.IFontDisp) AxHost.GetIFontFromFont( value );
+				stdole.IFontDisp ifont = (stdole.IFontDisp) AxHost.GetIFontFromFont( value );
 
 				base.Font = value;
 				if( ocx != null )
 				{
-					ocx.let_Font( AxHostValue );
+					ocx.let_Font( ifont );
 				}
 			}
 
@@ -496,10 +496,6 @@ namespace AxLorriVik
 			{
 				throw new AxHost.InvalidActiveXStateException("BC_Search_TXP", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
-			sTAT = 0;
-			nbrTXP = 0;
-			typeTXP1 = 0;
-			uIDTXP1 = null;
 			 ocx.BC_Search_TXP(out sTAT, out nbrTXP, out typeTXP1, out uIDTXP1);
 		}
 
