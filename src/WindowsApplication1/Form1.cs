@@ -370,7 +370,7 @@ namespace WindowsApplication1
 			int segment=0;
 			int block=0;
 
-			segment = comboBox1.Text.Length > 0 ? (int)(comboBox1.Text[0]-'0') : -1;
+			segment = comboBox1.Text.Length > 0 ? comboBox1.Text[0]-'0' : -1;
 			block = (int)(numericUpDown1.Value);
 			tbBlockRead.Text="?";	// clear screen
 
@@ -403,7 +403,7 @@ namespace WindowsApplication1
 			int segment=0;
 			int block=0;
 
-			segment = comboBox1.Text.Length > 0 ? (int)(comboBox1.Text[0]-'0') : -1;
+			segment = comboBox1.Text.Length > 0 ? comboBox1.Text[0]-'0' : -1;
 			block = (int)(numericUpDown1.Value);
 
 			if (segment >= 0 && segment < 6)	// possible 0-5
