@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using AxSolviNia;
 using LorriVik;
+using Stubs;
 using Xunit;
 
 // WinForms runs on one thread
@@ -156,7 +157,7 @@ namespace WindowsApplication1.Tests
                 Assert.Equal(0, reader.WriteCash(5, 99));
                 Assert.Equal(0, reader.ReadCash(5, out int cash));
                 Assert.Equal(99, cash);
-                Assert.Equal(3, reader.WriteCash(4, 1));
+                Assert.Equal(CardReaderControl.SegmentNotOnCard, reader.WriteCash(4, 1));
                 Assert.Equal("segment not on card", reader.GetStatusText(reader.LastStatus));
             });
         }
@@ -171,7 +172,7 @@ namespace WindowsApplication1.Tests
                 Assert.Equal(0, reader.ConvertDateTimeToHEX(DateTimeFormat.dtfDateTime, 2026, 12, 11, 14, 30, out string hex));
                 Assert.Equal(0, reader.ConvertHEXToDateTime(hex, 1, DateTimeFormat.dtfDateTime, out int year, out int month, out int day, out int hour, out int minute));
                 Assert.Equal(new[] { 2026, 12, 11, 14, 30 }, new[] { year, month, day, hour, minute });
-                Assert.Equal(8, reader.ConvertHEXToDateTime("1A0D0B", 1, DateTimeFormat.dtfDate, out year, out month, out day, out hour, out minute));
+                Assert.Equal(CardReaderControl.CannotConvert, reader.ConvertHEXToDateTime("1A0D0B", 1, DateTimeFormat.dtfDate, out year, out month, out day, out hour, out minute));
                 Assert.Equal("cannot convert", reader.GetStatusText(reader.LastStatus));
             });
         }
@@ -183,7 +184,7 @@ namespace WindowsApplication1.Tests
             {
                 Assert.True(reader.LockByPassword("1234"));
                 Assert.False(reader.UnLockByPassword("4321"));
-                Assert.Equal(5, reader.WriteCash(2, 1));
+                Assert.Equal(CardReaderControl.WriterLocked, reader.WriteCash(2, 1));
                 Assert.True(reader.UnLockByPassword("1234"));
                 reader.WriterLock();
                 Assert.Equal(1, reader.GetLockStatus());
